@@ -1666,15 +1666,15 @@ public class AI {
         allCards.AddRange(player.pcards);
         allCards.AddRange(GameManager.Instance.fieldCards);
 
-        int[] types = new int[4];
-        int[] points = new int[4];
+        int[] types = new int[7];
+        int[] points = new int[7];
         for (int i = 0; i < 4; i++)
         {
             types[i] = 0;
             points[i] = 0;
         }
-        // Each card's type is used as an index into four slots, so the pool must not contain
-        // jokers.
+        // Each card's type is used as an index, jokers included; best and worst are chosen among
+        // the four suits alone.
         for (int i = 0; i < allCards.Count; i++)
         {
             types[(int)allCards[i].type]++;

@@ -1,0 +1,5 @@
+public enum AIDiff {
+	Easy,
+	Normal,
+	Hard
+} // AIDiff Enum

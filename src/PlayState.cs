@@ -1,0 +1,2 @@
+public enum PlayState {
+} // PlayState Enum

@@ -103,7 +103,8 @@ public static class Program
 
 	static bool Waiting()
 	{
-		if (EngineHost.LoadPending || FadeManager.Instance != null && (FadeManager.Instance.isInFadeIn || FadeManager.Instance.isInFadeOut))
+		FadeManager fade = FadeManager.Instance;
+		if (EngineHost.LoadPending || fade != null && (fade.newFadeIn || fade.isInFadeIn || fade.isInFadeOut))
 			return false;
 		GameManager gm = GameManager.Instance;
 		if (gm == null)

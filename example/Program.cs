@@ -1,6 +1,6 @@
 // The example: the host program that a phone would be. It starts the player on "Main", passes
 // each typed command to the open scene, runs the frames until the game waits for the player, and
-// prints what the screen shows. The engine's log goes to Player.log in the data folder.
+// prints what the screen shows. The engine's log goes to standard error.
 using System;
 using System.IO;
 using System.Reflection;
@@ -15,7 +15,6 @@ public static class Program
 	{
 		string dataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "card-game-example");
 		Directory.CreateDirectory(dataPath);
-		EngineHost.Log = new StreamWriter(Path.Combine(dataPath, "Player.log")) { AutoFlush = true };
 		Console.OutputEncoding = Encoding.UTF8;
 		Scenes.Start(dataPath);
 		Settle();

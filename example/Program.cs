@@ -77,6 +77,9 @@ public static class Program
 		DragHandler drag = card.GetComponent<DragHandler>();
 		CardSlot slot = target == "field" ? gm.fieldSlot.GetComponent<CardSlot>()
 			: (UserData.Instance.isGameWithJoker ? Scenes.changeSlotsWithJoker : Scenes.changeSlots)[int.Parse(target)];
+		// As in the engine, only a slot that is showing takes a drop.
+		if (!slot.gameObject.activeSelf || slot.transform.parent != null && !slot.transform.parent.gameObject.activeSelf)
+			throw new InvalidOperationException("that slot is not showing");
 		PointerEventData e = new PointerEventData();
 		e.position = card.transform.position;
 		drag.OnPointerDown(e);

@@ -11,6 +11,9 @@ using UnityEngine.UI;
 
 public static class Program
 {
+	// The card of the last drop onto the field that took, until PlaceCard takes it from the hand.
+	static Card placed;
+
 	public static int Main(string[] args)
 	{
 		string dataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "card-game-example");
@@ -78,7 +81,7 @@ public static class Program
 		CardSlot slot = target == "field" ? gm.fieldSlot.GetComponent<CardSlot>()
 			: (UserData.Instance.isGameWithJoker ? Scenes.changeSlotsWithJoker : Scenes.changeSlots)[int.Parse(target)];
 		// As in the engine, only a slot that is showing takes a drop.
-		if (!slot.gameObject.activeSelf || slot.transform.parent != null && !slot.transform.parent.gameObject.activeSelf)
+		if (!Showing(slot.transform))
 			throw new InvalidOperationException("that slot is not showing");
 		PointerEventData e = new PointerEventData();
 		e.position = card.transform.position;
@@ -86,6 +89,7 @@ public static class Program
 		drag.OnBeginDrag(e);
 		drag.OnDrag(e);
 		slot.OnDrop(e);
+		placed = drag.isInDragCard && gm.isPlacedOnSlot && target == "field" ? card : null;
 		drag.OnEndDrag(e);
 		drag.OnPointerUp(e);
 	}
@@ -113,12 +117,24 @@ public static class Program
 			return true;
 		if (gm.lockPanel.activeSelf)
 			return false;
-		if (gm.CanPlay() && !gm.isInChangeCard)
+		// A card that you dropped is still on its way from the hand: a led joker waits for the
+		// hokm panel, then for PlaceCard's next check.
+		bool placing = gm.players[0].pcards.Contains(placed) && !gm.hokmPanel.activeSelf;
+		if (gm.CanPlay() && !gm.isInChangeCard && !placing)
 			return true;
 		foreach (GameObject p in new[] { gm.beforeShowOffersPanel, gm.firstSetScorePanel, gm.firstSetScorePanelWithJoker, gm.changeScorePanel, gm.changeSlotPanel, gm.changeSlotPanelWithJoker, gm.hokmPanel, gm.rateDialog, gm.backPanel })
 			if (p.activeSelf)
 				return true;
 		return false;
+	}
+
+	// As in the engine, an object shows only while it and all that it sits on are active.
+	static bool Showing(Transform t)
+	{
+		for (; t != null; t = t.parent)
+			if (!t.gameObject.activeSelf)
+				return false;
+		return true;
 	}
 
 	static string Name(Card c)
@@ -139,7 +155,7 @@ public static class Program
 			Component[] items = v as Component[] ?? (v is Component ? new[] { (Component)v } : new Component[0]);
 			foreach (Component c in items)
 			{
-				if (c == null || !c.gameObject.activeSelf)
+				if (c == null || !Showing(c.transform))
 					continue;
 				if (c is Text && ((Text)c).text.Length > 0)
 					shown.AppendLine("  " + c.name + ": " + ((Text)c).text);
@@ -147,7 +163,7 @@ public static class Program
 					shown.AppendLine("  " + c.name + ": " + ((Image)c).sprite.name);
 			}
 			GameObject go = v as GameObject;
-			if (go != null && go.activeSelf && Scenes.IsPanel(f.Name))
+			if (go != null && Showing(go.transform) && Scenes.IsPanel(f.Name))
 				open.Append(" " + f.Name);
 		}
 		Console.WriteLine(open);

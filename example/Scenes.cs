@@ -113,6 +113,14 @@ public static class Scenes
 			go.SetActive(false);
 		main.gameCoinRewardText = Many("gameCoinRewardText", 3, s => Make<Text>(s));
 		Fill(main);
+		// Each text, picture and cost panel sits on its canvas or panel.
+		On(main.gameCanvas, main.gameCoinRewardText);
+		On(main.settingDialog, main.musicCheckbox, main.sfxCheckbox, main.fastCheckbox, main.rahimCheckbox);
+		On(main.fieldCanvas, main.fieldCardImage, main.fieldButtonText, main.fieldCostPanel.transform);
+		On(main.fieldCostPanel, main.fieldCost);
+		On(main.backCanvas, main.backCardImage, main.backButtonText, main.backCardCostPanel.transform);
+		On(main.backCardCostPanel, main.backCardCost);
+		On(main.resultPanel, main.resultText, main.resultCoinText);
 	}
 
 	static void BuildGame()
@@ -129,6 +137,8 @@ public static class Scenes
 		gm.respos2 = Result("respos2");
 		gm.hadsParent = Many("hadsParent", 4, s => new GameObject(s));
 		gm.hadsText = Many("hadsText", 4, s => Make<Text>(s));
+		for (int i = 0; i < 4; i++)
+			On(gm.hadsParent[i], gm.hadsText[i]);
 		gm.hadsState = new int[4];
 		gm.names = Many("names", 4, s => Make<Text>(s));
 		gm.tajs = Many("tajs", 4, s => Make<Image>(s));
@@ -159,9 +169,16 @@ public static class Scenes
 		}
 		gm.fieldSlot = Make<CardSlot>("fieldSlot").gameObject;
 		Fill(gm);
+		On(gm.changeScorePanel, gm.changeScoreButtonText);
 		changeSlots = ChangeSlots(gm.changeSlotPanel, 4);
 		changeSlotsWithJoker = ChangeSlots(gm.changeSlotPanelWithJoker, 6);
 		gm.noPic.SetActive(false);
+	}
+
+	static void On(GameObject panel, params Component[] items)
+	{
+		foreach (Component c in items)
+			c.transform.SetParent(panel.transform);
 	}
 
 	static ResultPositions Result(string name)

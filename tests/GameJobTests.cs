@@ -20,18 +20,25 @@ public class GameJobTests
 	{
 		Start();
 		GameManager gm = Match();
+		// Each seat's turned card lands at x = its seat.
+		for (int i = 0; i < 4; i++)
+			gm.firstPlayerPlacePositionForHokm[i].position = new Vector3(i, 0, 0);
 		Card last = null;
+		float seat = -1;
 		Assert.True(RunUntil(() =>
 		{
 			if (gm.hadsFinalText.text == "" && gm.shuffeledCards.Count > 0)
+			{
 				last = gm.shuffeledCards[0];
+				seat = last.transform.position.x;
+			}
 			return gm.hadsFinalText.text == "...";
 		}));
 		Assert.True(last.number == 12 || last.number == 14);
+		Assert.Equal(seat, gm.offerPlayerNumber);
 		string[] names = gm.names.Select(t => t.text).ToArray();
 		Assert.Equal("Ali", names[0]);
 		Assert.Equal(4, names.Distinct().Count());
-		Assert.Equal(gm.offerPlayerNumber, gm.hokmPlayerNumber);
 	}
 
 	[Fact]
@@ -55,6 +62,11 @@ public class GameJobTests
 	{
 		Start();
 		GameManager gm = Match();
+		Assert.True(PlayUntil(() => gm.changeScorePanel.activeSelf));
+		int bid = gm.gameFinalScore;
+		gm.BetterOfferButton();
+		Assert.Equal(bid + 5, gm.gameFinalScore);
+		Assert.Same(gm.players[0], gm.hokmPlayer);
 		Assert.True(PlayUntil(() => gm.isChangeCardFinished || gm.isInChangeCard || gm.hokm != CardType.None));
 		Assert.True(gm.players.Count(p => p.isSkiped) >= 3 || gm.gameFinalScore >= 165);
 		Assert.False(gm.hokmPlayer.isSkiped);
@@ -64,6 +76,7 @@ public class GameJobTests
 	[Fact]
 	public void G4_Exchange()
 	{
+		Start();
 		GameManager gm = WinBid();
 		Card mine = gm.players[0].pcards[0];
 		Card taken = gm.fieldCards[2];
@@ -82,6 +95,8 @@ public class GameJobTests
 	[Fact]
 	public void G5_Hokm()
 	{
+		Start();
+		User.isFull = true;
 		GameManager gm = WinBid(true);
 		gm.FinishChangeButton();
 		Assert.True(RunUntil(() => gm.CanPlay() && !gm.isInChangeCard));
@@ -97,13 +112,17 @@ public class GameJobTests
 		gm.players[0].pcards[0] = joker;
 		joker.player = gm.players[0];
 		joker.isActive = true;
+		// The start command waits for the panel, then for the joker to leave the hand.
 		Program.Drag(0, "field");
-		Assert.True(RunUntil(() => gm.hokmPanel.activeSelf));
+		Program.Settle();
+		Assert.True(gm.hokmPanel.activeSelf);
 		gm.HokmButton(2);
-		Assert.True(RunUntil(() => gm.fieldCards.Count == 2));
+		Program.Settle();
+		Assert.DoesNotContain(joker, gm.players[0].pcards);
 		Assert.Equal(CardType.Khesht, gm.hokm);
 		Assert.Equal(gm.hokmImagesSource[2], gm.hokmImage.sprite);
 
+		Start();
 		gm = WinBid();
 		gm.FinishChangeButton();
 		Assert.True(RunUntil(() => gm.CanPlay() && !gm.isInChangeCard));
@@ -118,6 +137,16 @@ public class GameJobTests
 	{
 		Start();
 		GameManager gm = Match();
+		// A card off the led suit stays in the hand while the hand holds that suit.
+		List<Card> hand = null;
+		Card off = null;
+		Assert.True(PlayUntil(() => gm.CanPlay() && !gm.isInChangeCard && gm.fieldCards.Count > 0 && (hand = gm.players[0].pcards).Exists(c => c.type == gm.fieldCards[0].type)
+			&& (off = hand.Find(c => c.type != gm.fieldCards[0].type)) != null));
+		int field = gm.fieldCards.Count;
+		Program.Drag(hand.IndexOf(off), "field");
+		EngineHost.Run(1);
+		Assert.Contains(off, gm.players[0].pcards);
+		Assert.Equal(field, gm.fieldCards.Count);
 		Assert.True(PlayUntil(() => gm.firstPlace && gm.fieldCards.Count == 4));
 		Card best = gm.findStrongestFieldCard();
 		int tricks = gm.team1Dast + gm.team2Dast;
@@ -147,18 +176,31 @@ public class GameJobTests
 		Assert.True(RunUntil(() => Dealt(gm, 4)));
 	}
 
-	[Fact]
-	public void G8_MatchEnd()
+	/// <summary>
+	/// The "rate" key before the match (-1 for none), the rate dialog's button (null when it is
+	/// not asked) and the key after.
+	/// </summary>
+	[Theory]
+	[InlineData(-1, "RateSkip", 0)]
+	[InlineData(0, "RateOk", 1)]
+	[InlineData(-1, "RateCancel", 1)]
+	[InlineData(1, null, 1)]
+	public void G8_MatchEnd(int rate, string button, int rateAfter)
 	{
 		Start();
+		if (rate >= 0)
+			PlayerPrefs.SetInt("rate", rate);
 		GameManager gm = Match();
 		Assert.True(PlayUntil(() => gm.firstPlace));
 		gm.team1GameScore = 2000;
-		Assert.True(PlayUntil(() => gm.rateDialog.activeSelf));
+		Assert.True(PlayUntil(() => gm.rateDialog.activeSelf || Main != null));
 		Assert.True(User.win);
 		Assert.Equal(2100, User.coin);
-		gm.RateOk();
-		Assert.Equal(1, PlayerPrefs.GetInt("rate"));
+		Assert.Equal(button == null, Main != null);
+		if (button != null)
+			typeof(GameManager).GetMethod(button).Invoke(gm, null);
+		Assert.True(PlayerPrefs.HasKey("rate"));
+		Assert.Equal(rateAfter, PlayerPrefs.GetInt("rate"));
 		Assert.True(RunUntil(() => Main != null));
 		EngineHost.Frame();
 		Assert.True(Main.resultPanel.activeSelf);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -55,6 +56,9 @@ public class MainJobTests
 		Assert.False(User.isRahim);
 		Main.MusicButton();
 		Assert.True(SoundManager.Instance.musicSource.isPlaying);
+		Main.EnableSetting();
+		Assert.Equal(new[] { Main.checkSprite, Main.uncheckSprite, Main.checkSprite, Main.uncheckSprite },
+			new[] { Main.musicCheckbox.sprite, Main.sfxCheckbox.sprite, Main.fastCheckbox.sprite, Main.rahimCheckbox.sprite });
 	}
 
 	[Fact]
@@ -148,15 +152,23 @@ public class MainJobTests
 		Main.BuyButton(5);
 		Main.EnableBuy();
 		Main.BuyButton(0);
+		Assert.Contains("AndroidBridge: fullversion not paid", Log.ToString());
+		Assert.Contains("AndroidBridge: coin1 not paid", Log.ToString());
 		Assert.False(Main.buyDialog.activeSelf);
 		Assert.Equal(6, Main.sceneState);
-		Assert.False(User.isFull);
-		Assert.True(User.hasAdd);
-		Assert.Equal(2000, User.coin);
+
+		// What is owned is not asked for again: a notice instead.
 		User.hasAdd = false;
-		Main.EnableBuy();
-		Main.BuyButton(4);
-		Assert.True(Toast(1));
+		User.isFull = true;
+		foreach (int id in new[] { 4, 5 })
+		{
+			EngineHost.Run(3);
+			Main.EnableBuy();
+			Main.BuyButton(id);
+			Assert.True(Toast(1));
+		}
+		Assert.DoesNotContain("removeads", Log.ToString());
+		Assert.Single(Log.ToString().Split('\n'), l => l.Contains("fullversion"));
 	}
 
 	[Fact]
@@ -181,26 +193,36 @@ public class MainJobTests
 		Assert.Contains(SoundManager.Instance.rahimClip, Effects.played);
 	}
 
-	[Fact]
-	public void M9_BackKey()
+	/// <summary>
+	/// The buttons that open a screen (sceneState 0 to 6), then what is open after the back key.
+	/// </summary>
+	[Theory]
+	[InlineData("", "mainCanvas", 0)]
+	[InlineData("PlayGameButton", "mainCanvas", 0)]
+	[InlineData("ShopButton EnableBuyField", "shopCanvas", 6)]
+	[InlineData("ShopButton EnableBuyBack", "shopCanvas", 6)]
+	[InlineData("EnableSetting", "mainCanvas", 0)]
+	[InlineData("ShopButton EnableBuy", "shopCanvas", 6)]
+	[InlineData("ShopButton", "mainCanvas", 0)]
+	public void M9_BackKey(string buttons, string open, int state)
 	{
 		Start();
+		Main.nameField.text = "Ali";
+		Main.NameOK();
+		foreach (string b in buttons.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
+			typeof(MainManager).GetMethod(b).Invoke(Main, null);
 		EngineHost.PressBack();
 		EngineHost.Frame();
-		Assert.True(Toast(2));
-		Main.ShopButton();
-		Main.EnableBuyField();
-		EngineHost.PressBack();
-		EngineHost.Frame();
-		Assert.True(Main.shopCanvas.activeSelf);
-		Assert.False(Main.fieldCanvas.activeSelf);
-		EngineHost.PressBack();
-		EngineHost.Frame();
-		Assert.True(Main.mainCanvas.activeSelf);
-		Main.EnableSetting();
-		EngineHost.PressBack();
-		EngineHost.Frame();
-		Assert.False(Main.settingDialog.activeSelf);
+		Assert.Equal(open, string.Join(" ", typeof(MainManager).GetFields().Where(f => f.FieldType == typeof(GameObject) && Scenes.IsPanel(f.Name)
+			&& ((GameObject)f.GetValue(Main)).activeSelf).Select(f => f.Name)));
+		Assert.Equal(state, Main.sceneState);
+		Assert.Equal(buttons == "", Toast(2));
+	}
+
+	[Fact]
+	public void M9_ExitButton()
+	{
+		Start();
 		Main.ExitButton();
 		Assert.True(Main.exitPanel.activeSelf);
 		Main.ExitButtonOk();
@@ -213,16 +235,22 @@ public class MainJobTests
 		Start();
 		Main.RateButton();
 		Main.ShareButton();
+		Assert.Contains("AndroidBridge: would open https://", Log.ToString());
+		Assert.Contains("AndroidBridge: would share ", Log.ToString());
 		Main.EnableVideoPanel();
 		Assert.True(Main.videoPanel.activeSelf);
 		Main.VideoButton();
 		Assert.False(Main.videoPanel.activeSelf);
 		Assert.False(Main.videoButton.activeSelf);
+		Assert.Contains("AndroidBridge: no video ad to show", Log.ToString());
 		Main.addFullPanel.SetActive(true);
 		Main.FullAdClicked();
 		Assert.False(Main.addFullPanel.activeSelf);
-		EngineHost.Run(60);
-		Assert.False(Main.DownAdsCanvas.gameObject.activeSelf);
+		Assert.Contains("Ananas: full-screen ad clicked", Log.ToString());
+		// With ads on, the first video ad is asked for 2 s after the menu starts.
+		Assert.DoesNotContain("no video ad for zone 0", Log.ToString());
+		EngineHost.Run(2);
+		Assert.Contains("no video ad for zone 0", Log.ToString());
 	}
 
 	[Fact]

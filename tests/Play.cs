@@ -18,6 +18,21 @@ static class Play
 	public static UserData User { get { return UserData.Instance; } }
 	public static AudioSource Effects { get { return SoundManager.Instance.sfxSource; } }
 
+	// The engine's log since the last start: Debug.Log, and what the stand-ins say they hand on.
+	public static StringWriter Log;
+
+	// The engine logs an exception thrown in Awake, Start, Update or a coroutine and goes on; here
+	// it fails the test that ran the frame.
+	class EngineLog : StringWriter
+	{
+		public override void WriteLine(object value)
+		{
+			if (value is Exception)
+				throw new Exception("the engine logged " + value);
+			base.WriteLine(value);
+		}
+	}
+
 	/// <summary>
 	/// A start of the program on data (a new folder when null), run until the menu has faded in.
 	/// </summary>
@@ -25,7 +40,7 @@ static class Play
 	{
 		data = data ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
-		EngineHost.Log = TextWriter.Null;
+		EngineHost.Log = Log = new EngineLog();
 		Scenes.Start(data);
 		EngineHost.Run(0.5f);
 		return data;
@@ -80,7 +95,7 @@ static class Play
 			gm.FinishChangeButton();
 		else if (gm.hokmPanel.activeSelf)
 			gm.HokmButton(0);
-		else if (gm.CanPlay() && !gm.isInChangeCard)
+		else if (gm.CanPlay() && !gm.isInChangeCard && gm.players[0].pcards.Exists(gm.CanPlaceCard))
 			Program.Drag(gm.players[0].pcards.FindIndex(gm.CanPlaceCard), "field");
 		EngineHost.Frame();
 	}
@@ -93,16 +108,13 @@ static class Play
 	}
 
 	/// <summary>
-	/// A match in which the player wins the bid at the cap and so holds the exchange; a hand in
-	/// which a bot bids past the cap first is dealt again in a new match.
+	/// From the menu, a match in which the player wins the bid at the cap and so holds the
+	/// exchange; a match in which a bot bids past the cap first is left for a new one.
 	/// </summary>
 	public static GameManager WinBid(bool joker = false)
 	{
 		for (int tries = 0; tries < 20; tries++)
 		{
-			Start();
-			if (joker)
-				User.isFull = true;
 			GameManager gm = Match(0, joker);
 			Assert.True(RunUntil(() => gm.beforeShowOffersPanel.activeSelf || gm.changeScorePanel.activeSelf || gm.isGameStarted));
 			if (gm.beforeShowOffersPanel.activeSelf)
@@ -115,6 +127,8 @@ static class Play
 				gm.BetterOfferAction((joker ? 200 : 165) - gm.gameFinalScore);
 			if (RunUntil(() => gm.changeSlotPanel.activeSelf || gm.changeSlotPanelWithJoker.activeSelf || gm.isGameStarted && gm.hokmPlayer != gm.players[0]) && gm.hokmPlayer == gm.players[0])
 				return gm;
+			gm.BackPanelOK();
+			Assert.True(RunUntil(() => Main != null));
 		}
 		throw new Exception("the player never won the bid");
 	}

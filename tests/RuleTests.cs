@@ -227,21 +227,25 @@ public class RuleTests
 		Assert.True(RunUntil(() => Game != null));
 	}
 
+	/// <summary>
+	/// The third table or back (1000 coins) with 999 coins: refused unless already owned.
+	/// </summary>
 	[Theory]
-	[InlineData(false, 1, 100, 100, 0)]
-	[InlineData(false, 0, 100, 100, 0)]
-	[InlineData(true, 2, 999, 999, 0)]
-	[InlineData(true, 0, 0, 0, 0)]
-	public void Shop_refuses_too_few_coins_and_selects_what_is_owned(bool back, int index, int coin, int coinAfter, int selected)
+	[InlineData(false, false)]
+	[InlineData(false, true)]
+	[InlineData(true, false)]
+	[InlineData(true, true)]
+	public void Shop_refuses_too_few_coins_and_selects_what_is_owned(bool back, bool owned)
 	{
 		Start();
-		User.coin = coin;
+		User.coin = 999;
+		PlayerPrefs.SetInt(back ? User.backDBNames[2] : User.fieldDBNames[2], owned ? 1 : 0);
 		Main.ShopButton();
 		if (back)
 			Main.EnableBuyBack();
 		else
 			Main.EnableBuyField();
-		for (int i = 0; i < index; i++)
+		for (int i = 0; i < 2; i++)
 			if (back)
 				Main.LeftBackCard();
 			else
@@ -250,9 +254,9 @@ public class RuleTests
 			Main.SelectBackCard();
 		else
 			Main.SelectField();
-		Assert.Equal(coinAfter, User.coin);
-		Assert.Equal(selected, back ? User.currentBack : User.currentField);
-		Assert.Equal(selected != index, Main.buyDialog.activeSelf);
+		Assert.Equal(999, User.coin);
+		Assert.Equal(owned ? 2 : 0, back ? User.currentBack : User.currentField);
+		Assert.Equal(!owned, Main.buyDialog.activeSelf);
 	}
 
 	[Theory]

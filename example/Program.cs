@@ -117,10 +117,11 @@ public static class Program
 			return true;
 		if (gm.lockPanel.activeSelf)
 			return false;
-		// A card that you dropped is still on its way from the hand: a led joker waits for the
-		// hokm panel, then for PlaceCard's next check.
-		bool placing = gm.players[0].pcards.Contains(placed) && !gm.hokmPanel.activeSelf;
-		if (gm.CanPlay() && !gm.isInChangeCard && !placing)
+		// A card that you dropped is on its way until it leaves the hand: a led joker waits for
+		// the hokm panel below, then for PlaceCard's next check.
+		if (!gm.players[0].pcards.Contains(placed))
+			placed = null;
+		if (gm.CanPlay() && !gm.isInChangeCard && placed == null)
 			return true;
 		foreach (GameObject p in new[] { gm.beforeShowOffersPanel, gm.firstSetScorePanel, gm.firstSetScorePanelWithJoker, gm.changeScorePanel, gm.changeSlotPanel, gm.changeSlotPanelWithJoker, gm.hokmPanel, gm.rateDialog, gm.backPanel })
 			if (p.activeSelf)

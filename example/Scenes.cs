@@ -196,8 +196,8 @@ public static class Scenes
 		{
 			a[i].isBase = true;
 			a[i].ID = i;
-			a[i].transform.SetParent(panel.transform);
 		}
+		On(panel, a);
 		return a;
 	}
 }

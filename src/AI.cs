@@ -437,8 +437,10 @@ public class AI {
     }
 
     /// <summary>
-    /// The returned index comes only from the weak search that starts below. Its type and fallback
-    /// order match findweakestcardstart, without the nadare filter.
+    /// Returns the scoring card that the first two loops pick (the first passes over hokm cards, the
+    /// second takes every card), so points go onto a trick that this side takes. Without one, the
+    /// weak search below picks; its type and fallback order match findweakestcardstart, without
+    /// the nadare filter.
     /// </summary>
     public int findweakestcardforwin()
     {
@@ -503,6 +505,8 @@ public class AI {
                 }
             }
         }
+        if (weakScoreIndex != -1)
+            return weakScoreIndex;
 
         for (int i = 0; i < 4; i++)
         {

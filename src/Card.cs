@@ -429,6 +429,8 @@ public class Card : MonoBehaviour {
 				return false;
 			return true;
 		}
+		if (c.type == CardType.RedJoker || c.type == CardType.BlackJoker)
+			return false;
 		if (this.type == GameManager.Instance.hokm)
 		{
 			if (c.type != GameManager.Instance.hokm)

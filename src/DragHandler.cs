@@ -50,6 +50,11 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 			
 			isSelected = false;
 			
+			GameManager.Instance.isPlacedOnSlot = false;
+			GameManager.Instance.lastCardSelectedHandsCardIndex = card.handsCardIndex;
+			GameManager.Instance.lastItemSelectedFirstPosition = transform.position;
+			GameManager.Instance.lastCardSelected = card;
+			GameManager.Instance.lastSelectedCardGameObject = gameObject;
 			isInDragCard = true;
 			GameManager.Instance.isInDragging = true;
 			GameManager.Instance.dragCard = card;
@@ -197,6 +202,9 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 		} // if
 		fingerPermision = true;
 		GameManager.Instance.isFingerDown = true;
+		// A long press that never moves is moved by Update to the point pressed.
+		lastTouchPosition = _inputCamera.ScreenToWorldPoint(eventData.position);
+		lastTouchPosition.z = transform.position.z;
 		
 		disabledPointing = false;
 		myprint("Q");
@@ -228,6 +236,9 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 		else {
 			return;
 		} // else
+		// A long press released without moving gets no end-drag event.
+		if (isInDragCard && !isBeginDrag)
+			DisableDrag ();
 		myprint(canDrag);
 		myprint(GameManager.Instance.CanPlay());
 

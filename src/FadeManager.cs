@@ -50,6 +50,7 @@ public class FadeManager : MonoBehaviour {
 	{
 		nextScene = sceneName;
 		gameObject.SetActive(true);
+		isInFadeIn = false;
 		isInFadeOut = true;
 	} // FadeToScene Function
 	
@@ -65,9 +66,7 @@ public class FadeManager : MonoBehaviour {
 			} // if
 			else {
 				Color c = screen.color;
-				// Fade-in steps by fixedDeltaTime but the other fades use deltaTime, so its speed
-				// does not follow frame rate.
-				c.a -= Time.fixedDeltaTime / fadeTime;
+				c.a -= Time.deltaTime / fadeTime;
 				screen.color = c;
 				// The clamped alpha is not written back to the image before the object is switched
 				// off.

@@ -794,7 +794,7 @@ public class GameManager : MonoBehaviour
         // Bidding goes clockwise from the first bidder. Seats that passed are skipped for the
         // human, while AI seats pass again through AIChangeScore. Bidding stops at the cap or once
         // three seats have passed.
-        while (true)
+        while (CheckScoreQustion() == false)
         {
             current++;
             if (current == 4)
@@ -1796,6 +1796,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
+                hokm = card.type;
                 StartCoroutine(SelectHokm(card.type));
                 firstPlace = true;
             }

@@ -7,7 +7,7 @@ using System;
 /// <summary>
 /// Main-menu controller and the single instance reached through Instance; Awake sets it, so other
 /// objects may read it only from Start onward. sceneState decides what Escape does: 0 main, 1 play
-/// menu, 2 table shop, 3 card-back shop, 4 settings, 5 buy dialog, 6 shop.
+/// menu, 2 table shop, 3 card-back shop, 4 settings, 5 buy dialog, 6 shop, 7 card canvas.
 /// </summary>
 public class MainManager : MonoBehaviour
 {
@@ -139,8 +139,8 @@ public class MainManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Writes the coin count as one text line; any I/O failure is swallowed, leaving the previous
-	/// file, if any, untouched.
+	/// Writes the coin count as one text line; any I/O failure is swallowed, and a write that fails
+	/// after the file is opened leaves it empty.
 	/// </summary>
 	public void SaveCoin()
 	{
@@ -148,9 +148,8 @@ public class MainManager : MonoBehaviour
 		{
 			string path = Application.persistentDataPath + "/h.bin";
 			
-			StreamWriter writer = new StreamWriter(path);
-			writer.WriteLine(UserData.Instance.coin.ToString());
-			writer.Close();
+			using (StreamWriter writer = new StreamWriter(path))
+				writer.WriteLine(UserData.Instance.coin.ToString());
 		}
 		catch
 		{
@@ -168,9 +167,9 @@ public class MainManager : MonoBehaviour
 			string path = Application.persistentDataPath + "/h.bin";
 			if(File.Exists(path))
 			{
-				StreamReader r = new StreamReader(path);
-				int _r = int.Parse(r.ReadLine());
-				r.Close();
+				int _r;
+				using (StreamReader r = new StreamReader(path))
+					_r = int.Parse(r.ReadLine());
 				if(_r <= 2000)
 				{
 					return _r;
@@ -471,7 +470,7 @@ public class MainManager : MonoBehaviour
 	public IEnumerator HandleDownAds()
 	{
 		yield return StartCoroutine(DownAds.StartShowingAds());
-		if (DownAds.adsReady)
+		if (DownAds.adsReady && Ananas.ads.Count > 0)
 		{
 			if (Ananas.ads.Count > 0)
 			{
@@ -480,9 +479,7 @@ public class MainManager : MonoBehaviour
 				DownAdsImage.sprite = Ananas.ads[DownAds.currentAd].image;
 			}
 
-			// Cycles the banner forever: 40 s visible, 10 s hidden, then a new random ad. The loop
-			// indexes Ananas.ads without rechecking Count, so it relies on ads having been
-			// non-empty.
+			// Cycles the banner forever: 40 s visible, 10 s hidden, then a new random ad.
 			for(;;)
 			{
 				yield return new WaitForSeconds(40f);
@@ -959,6 +956,7 @@ public class MainManager : MonoBehaviour
 	public void EnableBuyCard()
 	{
 		SoundManager.Instance.StartButtonSound();
+		sceneState = 7;
 		cardCanvas.SetActive(true);
 		shopCanvas.SetActive(false);
 	}
@@ -983,6 +981,7 @@ public class MainManager : MonoBehaviour
 	public void DisableBuyCard()
 	{
 		SoundManager.Instance.StartButtonSound();
+		sceneState = 6;
 		cardCanvas.SetActive(false);
 		aroundCanvas.SetActive(true);
 		shopCanvas.SetActive(true);
@@ -1058,14 +1057,12 @@ public class MainManager : MonoBehaviour
 	
 	public void EnableBuyBackCardDialog()
 	{
-		// Both card-back dialog methods toggle buyFieldDialog; buyBackCardDialog is not used by
-		// them.
-		buyFieldDialog.SetActive(true);
+		buyBackCardDialog.SetActive(true);
 	}
 	
 	public void DisableBuyBackCardDialog()
 	{
-		buyFieldDialog.SetActive(false);
+		buyBackCardDialog.SetActive(false);
 	}
 	
 	public void SelectBackCard()

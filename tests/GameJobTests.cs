@@ -73,6 +73,32 @@ public class GameJobTests
 		Assert.Equal(gm.gameFinalScore.ToString(), gm.hadsText[gm.hokmPlayer.id].text);
 	}
 
+	/// <summary>
+	/// A match in which the player bids first: an opening at the cap ends the bidding, and no seat
+	/// is asked after it.
+	/// </summary>
+	[Fact]
+	public void G3_An_opening_at_the_cap_ends_the_bidding()
+	{
+		Start();
+		for (int tries = 0; tries < 40; tries++)
+		{
+			GameManager gm = Match();
+			Assert.True(RunUntil(() => gm.beforeShowOffersPanel.activeSelf || gm.changeScorePanel.activeSelf || gm.isGameStarted));
+			if (gm.beforeShowOffersPanel.activeSelf)
+			{
+				gm.DisableBeforeShowOffers();
+				Assert.True(RunUntil(() => gm.firstSetScorePanel.activeSelf));
+				gm.FirstOfferButton(165);
+				Assert.True(RunUntil(() => gm.changeSlotPanel.activeSelf));
+				Assert.DoesNotContain(gm.players, p => p.isSkiped);
+				return;
+			}
+			Leave(gm);
+		}
+		throw new System.Exception("the player never bid first");
+	}
+
 	[Fact]
 	public void G4_Exchange()
 	{

@@ -194,7 +194,7 @@ public class MainJobTests
 	}
 
 	/// <summary>
-	/// The buttons that open a screen (sceneState 0 to 6), then what is open after the back key.
+	/// The buttons that open a screen (sceneState 0 to 7), then what is open after the back key.
 	/// </summary>
 	[Theory]
 	[InlineData("", "mainCanvas", 0)]
@@ -204,6 +204,7 @@ public class MainJobTests
 	[InlineData("EnableSetting", "mainCanvas", 0)]
 	[InlineData("ShopButton EnableBuy", "shopCanvas", 6)]
 	[InlineData("ShopButton", "mainCanvas", 0)]
+	[InlineData("ShopButton EnableBuyCard", "cardCanvas", 7)]
 	public void M9_BackKey(string buttons, string open, int state)
 	{
 		Start();

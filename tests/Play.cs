@@ -109,7 +109,7 @@ static class Play
 
 	/// <summary>
 	/// From the menu, a match in which the player wins the bid at the cap and so holds the
-	/// exchange; a match in which a bot bids past the cap first is left for a new one.
+	/// exchange; a match that a bot wins first is left for a new one.
 	/// </summary>
 	public static GameManager WinBid(bool joker = false)
 	{
@@ -127,10 +127,19 @@ static class Play
 				gm.BetterOfferAction((joker ? 200 : 165) - gm.gameFinalScore);
 			if (RunUntil(() => gm.changeSlotPanel.activeSelf || gm.changeSlotPanelWithJoker.activeSelf || gm.isGameStarted && gm.hokmPlayer != gm.players[0]) && gm.hokmPlayer == gm.players[0])
 				return gm;
-			gm.BackPanelOK();
-			Assert.True(RunUntil(() => Main != null));
+			Leave(gm);
 		}
 		throw new Exception("the player never won the bid");
+	}
+
+	/// <summary>
+	/// Leaves the match as a loss and waits until the menu has faded in.
+	/// </summary>
+	public static void Leave(GameManager gm)
+	{
+		gm.BackPanelOK();
+		Assert.True(RunUntil(() => Main != null));
+		EngineHost.Run(0.5f);
 	}
 
 	/// <summary>

@@ -19,6 +19,8 @@ public class RuleTests
 	[InlineData("P5", "P3", true)]
 	[InlineData("P0", "K12", true)]
 	[InlineData("K12", "P0", false)]
+	[InlineData("D12", "B", false)]
+	[InlineData("P12", "R", false)]
 	public void Bigger_ranks_jokers_then_hokm_then_led_suit(string a, string b, bool expected)
 	{
 		// Hokm is Del, and Pik was led.
@@ -140,6 +142,7 @@ public class RuleTests
 	[InlineData("weakest", "K5", "", -1)]
 	[InlineData("weakestOwn", "P5 P3 P8", "", 5)]
 	[InlineData("weakestForWin", "P5 P3 P12", "", 3)]
+	[InlineData("weakestCardForWin", "P2 P8 K4", "", 8)]
 	[InlineData("weakestStrong", "P2 P6 P10", "P5", 6)]
 	[InlineData("weakestStrong", "P2 P6 P10", "P11", 2)]
 	[InlineData("weakestStrong2", "P2 P6 P10", "P11", -1)]
@@ -160,6 +163,7 @@ public class RuleTests
 			case "weakest": index = ai.findweakestindex(CardType.Pik, ai.player); break;
 			case "weakestOwn": index = ai.findweakestindex(CardType.Pik); break;
 			case "weakestForWin": index = ai.findweakestindexforwin(CardType.Pik); break;
+			case "weakestCardForWin": index = ai.findweakestcardforwin(); break;
 			case "weakestStrong": index = ai.findweakeststrongindex(CardType.Pik, ai.player, against); break;
 			case "weakestStrong2": index = ai.findweakeststrongindex2(CardType.Pik, ai.player, against); break;
 			default: index = ai.findweakeststrongindexforwin(CardType.Pik, ai.player, against); break;

@@ -47,7 +47,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return EngineHost.FrameTime; } }
-		public static float fixedDeltaTime { get { return EngineHost.FrameTime; } }
 		public static float time { get { return (float)EngineHost.time; } }
 	}
 

@@ -470,7 +470,7 @@ public class MainManager : MonoBehaviour
 	public IEnumerator HandleDownAds()
 	{
 		yield return StartCoroutine(DownAds.StartShowingAds());
-		if (DownAds.adsReady && Ananas.ads.Count > 0)
+		if (DownAds.adsReady)
 		{
 			if (Ananas.ads.Count > 0)
 			{
@@ -479,8 +479,8 @@ public class MainManager : MonoBehaviour
 				DownAdsImage.sprite = Ananas.ads[DownAds.currentAd].image;
 			}
 
-			// Cycles the banner forever: 40 s visible, 10 s hidden, then a new random ad.
-			for(;;)
+			// Cycles the banner while there are ads: 40 s visible, 10 s hidden, then a new random ad.
+			while (Ananas.ads.Count > 0)
 			{
 				yield return new WaitForSeconds(40f);
 				

@@ -130,7 +130,7 @@ public class AI {
     /// result is the cheapest card of the type that beats n, or -1 when none does. Callers rely on
     /// -1 to mean that no card of this type can take the trick.
     /// </summary>
-    public int findweakeststrongindex2(CardType type, Player p, Card n)
+    public int findweakestbeatingindex(CardType type, Player p, Card n)
     {
         Card strong = new Card();
         strong.number = -1; strong.type = CardType.None;
@@ -597,22 +597,22 @@ public class AI {
 	public int getNextCardToPlaceIndex() {
 		//First round no one took
 		if(GameManager.Instance.hokm==CardType.None) {
-			int[] tnadare= new int[4];
+			int[] typeCounts= new int[4];
 			for (int i = 0; i < 4; i++) {
-				tnadare[i] = 0;
+				typeCounts[i] = 0;
 			}
 			for (int i = 0; i < player.pcards.Count; i++) {
-				// Jokers are skipped here because tnadare has only the four ordinary type slots.
+				// Jokers are skipped here because typeCounts has only the four ordinary type slots.
 				if ((int)player.pcards[i].type < 4)
                 {
-					tnadare[(int)player.pcards[i].type]++;
+					typeCounts[(int)player.pcards[i].type]++;
 				}
 			}
 			int max = 0;
 			int index = -1;
 			for (int i = 0; i < 4; i++) {
-				if(max<= tnadare[i]) {
-					max = tnadare[i];
+				if(max<= typeCounts[i]) {
+					max = typeCounts[i];
 					index = i;
 				}
 			}
@@ -956,7 +956,7 @@ public class AI {
 					
                         // This is the cheapest hokm card that beats the strongest field card, or
                         // -1 when no hokm card beats it.
-                        int hokmStrongestIndex = findweakeststrongindex2(GameManager.Instance.hokm, player, GameManager.Instance.findStrongestFieldCard());
+                        int hokmStrongestIndex = findweakestbeatingindex(GameManager.Instance.hokm, player, GameManager.Instance.findStrongestFieldCard());
 
                         if (GameManager.Instance.fieldCards.Count == 3) {
 						    // The friend's card is ahead of both opponents, so points are
@@ -1208,8 +1208,8 @@ public class AI {
                 if (typeCards.Count > 0)
                 {
                     //if friend hasnt got hokm/opponents have type this card of 3 or 11 good
-                    int strongestOpponentsWeakIndex = findweakeststrongindex2(typeCards[0].type, opponents[0], GameManager.Instance.fieldCards[0]);
-                    int strongestOpponentsweakIndex1 = findweakeststrongindex2(typeCards[0].type, opponents[1], GameManager.Instance.fieldCards[0]);
+                    int strongestOpponentsWeakIndex = findweakestbeatingindex(typeCards[0].type, opponents[0], GameManager.Instance.fieldCards[0]);
+                    int strongestOpponentsweakIndex1 = findweakestbeatingindex(typeCards[0].type, opponents[1], GameManager.Instance.fieldCards[0]);
 
                     // Both opponents are checked. When neither holds a card of the led type that
                     // beats the friend's lead with a higher number (or holds none), the friend's
@@ -1666,7 +1666,7 @@ public class AI {
     {
         List<Card> removed = new List<Card>();
         List<Card> allCards = new List<Card>();
-        List<Card> cool = new List<Card>();
+        List<Card> kept = new List<Card>();
         allCards.AddRange(player.pcards);
         allCards.AddRange(GameManager.Instance.fieldCards);
 
@@ -1705,25 +1705,25 @@ public class AI {
             // Every card of the worst type is dropped, except its 12s.
             if (allCards[i].type != worst || allCards[i].number == 12)
             {
-                cool.Add(allCards[i]);
+                kept.Add(allCards[i]);
 
             }
         }
 
-        Debug.Log(cool.Count);
+        Debug.Log(kept.Count);
         //remove the rest
-        while (cool.Count > 12)
+        while (kept.Count > 12)
         {
             bool removedCardWithS = false;
             //remove all srands
-            for (int i = cool.Count - 1; i >= 0; i--)
+            for (int i = kept.Count - 1; i >= 0; i--)
             {
-                if (cool[i].type != best && hasScore(cool[i].number))
+                if (kept[i].type != best && hasScore(kept[i].number))
                 {
                     Debug.Log("rem1");
-                    cool.RemoveAt(i);
+                    kept.RemoveAt(i);
                     removedCardWithS = true;
-                    if (cool.Count == 12)
+                    if (kept.Count == 12)
                     {
                         break;
                     }
@@ -1737,11 +1737,11 @@ public class AI {
                 // goes. If only best-type cards remain, the highest-numbered card of any type
                 // goes.
                 int worstCardIndex = -1;
-                for (int i = cool.Count - 1; i >= 0; i--)
+                for (int i = kept.Count - 1; i >= 0; i--)
                 {
-                    if (cool[i].type != best)
+                    if (kept[i].type != best)
                     {
-                        if (worstCardIndex == -1 || cool[worstCardIndex].number < cool[i].number)
+                        if (worstCardIndex == -1 || kept[worstCardIndex].number < kept[i].number)
                         {
                             worstCardIndex = i;
                         }
@@ -1750,40 +1750,40 @@ public class AI {
                 if (worstCardIndex != -1)
                 {
                     Debug.Log("rem2");
-                    cool.RemoveAt(worstCardIndex);
+                    kept.RemoveAt(worstCardIndex);
                 }
                 else
                 {
-                    for (int i = cool.Count - 1; i >= 0; i--)
+                    for (int i = kept.Count - 1; i >= 0; i--)
                     {
 
-                        if (worstCardIndex == -1 || cool[worstCardIndex].number < cool[i].number)
+                        if (worstCardIndex == -1 || kept[worstCardIndex].number < kept[i].number)
                         {
                             worstCardIndex = i;
                         }
                     }
                     Debug.Log("rem2");
-                    cool.RemoveAt(worstCardIndex);
+                    kept.RemoveAt(worstCardIndex);
                 }
             }
         }
         // After dropping the worst type the pool may already hold fewer than 12 cards, and the
         // trimming loop never adds any, so this ends with an exception.
-        if (cool.Count < 12)
+        if (kept.Count < 12)
             throw new PlayerPrefsException("Dahanet2");
 
         for (int i = 0; i < player.pcards.Count; i++)
         {
-            if (cool.IndexOf(player.pcards[i]) == -1)
+            if (kept.IndexOf(player.pcards[i]) == -1)
             {
                 removed.Add(player.pcards[i]);
             }
         }
-        for (int i = 0; i < cool.Count; i++)
+        for (int i = 0; i < kept.Count; i++)
         {
-            if (player.pcards.IndexOf(cool[i]) == -1)
+            if (player.pcards.IndexOf(kept[i]) == -1)
             {
-                removed.Add(cool[i]);
+                removed.Add(kept[i]);
             }
         }
         return removed;

@@ -145,8 +145,8 @@ public class RuleTests
 	[InlineData("weakestCardForWin", "P2 P8 K4", "", 8)]
 	[InlineData("weakestStrong", "P2 P6 P10", "P5", 6)]
 	[InlineData("weakestStrong", "P2 P6 P10", "P11", 2)]
-	[InlineData("weakestStrong2", "P2 P6 P10", "P11", -1)]
-	[InlineData("weakestStrong2", "P2 P10 P6", "P5", 6)]
+	[InlineData("weakestBeating", "P2 P6 P10", "P11", -1)]
+	[InlineData("weakestBeating", "P2 P10 P6", "P5", 6)]
 	[InlineData("weakestStrongForWin", "P10 P8 P6", "P5", 8)]
 	[InlineData("weakestStrongForWin", "P2 P3 P4", "P11", 2)]
 	public void AI_finders_pick_as_their_comments_say(string finder, string hand, string n, int expected)
@@ -165,7 +165,7 @@ public class RuleTests
 			case "weakestForWin": index = ai.findweakestindexforwin(CardType.Pik); break;
 			case "weakestCardForWin": index = ai.findweakestcardforwin(); break;
 			case "weakestStrong": index = ai.findweakeststrongindex(CardType.Pik, ai.player, against); break;
-			case "weakestStrong2": index = ai.findweakeststrongindex2(CardType.Pik, ai.player, against); break;
+			case "weakestBeating": index = ai.findweakestbeatingindex(CardType.Pik, ai.player, against); break;
 			default: index = ai.findweakeststrongindexforwin(CardType.Pik, ai.player, against); break;
 		}
 		Assert.Equal(expected, index < 0 ? -1 : ai.player.pcards[index].number);

@@ -603,7 +603,7 @@ public class AI {
 			}
 			for (int i = 0; i < player.pcards.Count; i++) {
 				// Jokers are skipped here because typeCounts has only the four ordinary type slots.
-				if ((int)player.pcards[i].type < 4)
+				if (player.pcards[i].type < CardType.BlackJoker)
                 {
 					typeCounts[(int)player.pcards[i].type]++;
 				}
@@ -1006,10 +1006,10 @@ public class AI {
                             }
                             else if (player.HasCardWithType(CardType.BlackJoker))
                             {
-                                // When typesGone[5] is 1 the black joker is played outright;
+                                // Once the red joker is gone the black joker is played outright;
                                 // otherwise it is played one time in four, since Random.Range(0,
                                 // 4) returns 0 to 3.
-                                if(GameManager.Instance.typesGone[5]==1)
+                                if(GameManager.Instance.typesGone[(int)CardType.RedJoker]==1)
                                 {
                                     Debug.Log("Here");
                                     return findweakestindex(CardType.BlackJoker, player);
@@ -1034,7 +1034,7 @@ public class AI {
 						}
 						else if (player.HasCardWithType(CardType.BlackJoker))
                         {
-                            if (GameManager.Instance.typesGone[5] == 1)
+                            if (GameManager.Instance.typesGone[(int)CardType.RedJoker] == 1)
                             {
                                 Debug.Log("Here");
                                 return findweakestindex(CardType.BlackJoker, player);
@@ -1059,7 +1059,7 @@ public class AI {
 						}
 						else if (player.HasCardWithType(CardType.BlackJoker))
                         {
-                            if (GameManager.Instance.typesGone[5] == 1)
+                            if (GameManager.Instance.typesGone[(int)CardType.RedJoker] == 1)
                             {
                                 Debug.Log("Here");
                                 return findweakestindex(CardType.BlackJoker, player);
@@ -1265,7 +1265,7 @@ public class AI {
                     }
                     else if (player.HasCardWithType(CardType.BlackJoker))
                     {
-                        if (GameManager.Instance.typesGone[5] == 1)
+                        if (GameManager.Instance.typesGone[(int)CardType.RedJoker] == 1)
                         {
                             Debug.Log("Here");
                             return findweakestindex(CardType.BlackJoker, player);

@@ -566,7 +566,7 @@ public class AI {
         {
             for (int i = 0; i < player.pcards.Count; i++)
             {
-                if (player.pcards[i].number < weak && player.pcards[i].number < weak)
+                if (player.pcards[i].number < weak)
                 {
                     weak = player.pcards[i].number;
                     weakIndex = i;
@@ -627,7 +627,7 @@ public class AI {
 		List<Card> friendSarCards= new List<Card>();
 
 		for (int i = 0; i < player.pcards.Count; i++) {
-			if((player.pcards[i].type==GameManager.Instance.hokm || isCardSar(player.pcards[i]))) {
+			if(isCardSar(player.pcards[i])) {
 				sarCards.Add(player.pcards[i]);
 			}
 			else {
@@ -635,7 +635,7 @@ public class AI {
 			}
 		}
 		for (int i = 0; i < friend.pcards.Count; i++) {
-			if((friend.pcards[i].type==GameManager.Instance.hokm || isCardSar(friend.pcards[i]))) {
+			if(isCardSar(friend.pcards[i])) {
 				friendSarCards.Add(friend.pcards[i]);
 			}
 			else {
@@ -652,7 +652,7 @@ public class AI {
                     if(player.pcards[i].number == GameManager.Instance.maxOfCards[(int)player.pcards[i].type])
                     {
                         Debug.Log("Here");
-                        return player.pcards.IndexOf(player.pcards[i]);
+                        return i;
                     }
                 }
                 Debug.Log("Here");
@@ -842,7 +842,6 @@ public class AI {
                         // when that card is not ahead, or when its number is not above maxOfCards
                         // for the type.
                         if (!GameManager.Instance.fieldCards[0].bigger(GameManager.Instance.fieldCards[1]) ||
-                            !GameManager.Instance.fieldCards[0].bigger(GameManager.Instance.fieldCards[1]) ||
                             GameManager.Instance.maxOfCards[(int)GameManager.Instance.fieldCards[0].type] >= GameManager.Instance.fieldCards[0].number)
                         {
                             checkFriend = true;
@@ -1651,10 +1650,10 @@ public class AI {
             else if ((int)player.pcards[i].type == bestType)
                 score +=(float) (player.pcards[i].number * 1.5) + 2;
             else
-                score += (float)player.pcards[i].number;
+                score += player.pcards[i].number;
         }
         Debug.Log(score);
-        return ((int)score);
+        return (int)score;
 	}
 
 

@@ -1159,11 +1159,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void FirstOfferButton(int s)
     {
-        int bb = 0;
+        int jokerBonus = 0;
         if (UserData.Instance.isGameWithJoker)
-            bb = 35;
-        if (s > 165 + bb)
-            s = 165 + bb;
+            jokerBonus = 35;
+        if (s > 165 + jokerBonus)
+            s = 165 + jokerBonus;
         gameFinalScore = s;
         isScoreSetted = true;
 
@@ -1176,18 +1176,18 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public bool CheckScoreQustion()
     {
-        int bb = 0;
+        int jokerBonus = 0;
         if (UserData.Instance.isGameWithJoker)
-            bb = 35;
-        if (gameFinalScore >= 165 + bb)
+            jokerBonus = 35;
+        if (gameFinalScore >= 165 + jokerBonus)
             return true;
-        int temp = 0;
+        int passCount = 0;
         for (int i = 0; i < players.Length; i++)
         {
             if (players[i].isSkiped)
-                temp++;
+                passCount++;
         }
-        if (temp >= 3)
+        if (passCount >= 3)
             return true;
         return false;
     }
@@ -1539,11 +1539,11 @@ public class GameManager : MonoBehaviour
             UnityEngine.MonoBehaviour.print(team1SumOfScore);
             UnityEngine.MonoBehaviour.print(team2SumOfScore);
 
-            int tttt = 0;
+            int jokerBonus = 0;
 
             if (UserData.Instance.isGameWithJoker)
             {
-                tttt = 35;
+                jokerBonus = 35;
             }
             
             // Settlement is seen from the bidding team. If it took every point (165 or 200), it
@@ -1553,10 +1553,10 @@ public class GameManager : MonoBehaviour
             // bidding team −120 and the defenders +55.
             if (hokmPlayer == players[0] || hokmPlayer == players[2])
             {
-                if (team1SumOfScore >= 165 + tttt)
+                if (team1SumOfScore >= 165 + jokerBonus)
                 {
-                    team1GameScore += (165 + tttt);
-                    team2GameScore -= (165 + tttt);
+                    team1GameScore += (165 + jokerBonus);
+                    team2GameScore -= (165 + jokerBonus);
                 }
                 else if (team1SumOfScore >= gameFinalScore)
                 {
@@ -1573,10 +1573,10 @@ public class GameManager : MonoBehaviour
             else
             {
 
-                if (team2SumOfScore >= 165 + tttt)
+                if (team2SumOfScore >= 165 + jokerBonus)
                 {
-                    team2GameScore += (165 + tttt);
-                    team1GameScore -= (165 + tttt);
+                    team2GameScore += (165 + jokerBonus);
+                    team1GameScore -= (165 + jokerBonus);
                 }
                 else if (team2SumOfScore >= gameFinalScore)
                 {
@@ -1591,8 +1591,9 @@ public class GameManager : MonoBehaviour
             }
 
 
-            // From here on, temp1 and temp2 only replay the totals on the result panel. They
-            // rebuild the same tricks × 5 plus bonuses but never feed back into the game scores.
+            // From here on, team1ShownScore and team2ShownScore only replay the totals on the result
+            // panel. They rebuild the same tricks × 5 plus bonuses but never feed back into the game
+            // scores.
             respos1.text.text = 0.ToString();
             respos2.text.text = 0.ToString();
 
@@ -1602,16 +1603,16 @@ public class GameManager : MonoBehaviour
 
             yield return new WaitForSeconds(0.5f);
 
-            int temp1 = 0;
-            int temp2 = 0;
+            int team1ShownScore = 0;
+            int team2ShownScore = 0;
 
-            temp1 += (5 * team1Dast);
-            temp2 += (5 * team2Dast);
+            team1ShownScore += (5 * team1Dast);
+            team2ShownScore += (5 * team2Dast);
 
 
 
-            respos1.text.text = temp1.ToString();
-            respos2.text.text = temp2.ToString();
+            respos1.text.text = team1ShownScore.ToString();
+            respos2.text.text = team2ShownScore.ToString();
 
 
             // The two teams may hold different numbers of won cards. Cards are laid out in pairs
@@ -1628,55 +1629,55 @@ public class GameManager : MonoBehaviour
                     if (players[0].rafte[i].number == 3)
                     {
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 5;
+                        team1ShownScore += 5;
                     }
                     else if (players[0].rafte[i].number == 8 || players[0].rafte[i].number == 12)
                     {
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
 
-                        temp1 += 10;
+                        team1ShownScore += 10;
                     }
                     else if (players[0].rafte[i].type == CardType.BlackJoker)
                     {
                         UnityEngine.MonoBehaviour.print("1111");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 15;
+                        team1ShownScore += 15;
                     }
                     else if (players[0].rafte[i].type == CardType.RedJoker)
                     {
             UnityEngine.MonoBehaviour.print("2222");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
 
-                        temp1 += 20;
+                        team1ShownScore += 20;
                     }
 
                     if (players[1].rafte[i].number == 3)
                     {
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
 
-                        temp2 += 5;
+                        team2ShownScore += 5;
                     }
                     else if (players[1].rafte[i].number == 8 || players[1].rafte[i].number == 12)
                     {
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
-                        temp2 += 10;
+                        team2ShownScore += 10;
                     }
                     else if (players[1].rafte[i].type == CardType.BlackJoker)
                     {
                         UnityEngine.MonoBehaviour.print("3333");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
 
-                        temp2 += 15;
+                        team2ShownScore += 15;
                     }
                     else if (players[1].rafte[i].type == CardType.RedJoker)
                     {
                         UnityEngine.MonoBehaviour.print("4444");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
 
-                        temp2 += 20;
+                        team2ShownScore += 20;
                     }
-                    respos1.text.text = temp1.ToString();
-                    respos2.text.text = temp2.ToString();
+                    respos1.text.text = team1ShownScore.ToString();
+                    respos2.text.text = team2ShownScore.ToString();
                 }
                 else if (i < players[0].rafte.Count)
                 {
@@ -1685,26 +1686,26 @@ public class GameManager : MonoBehaviour
                     if (players[0].rafte[i].number == 3)
                     {
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 5;
+                        team1ShownScore += 5;
                     }
                     else if (players[0].rafte[i].number == 8 || players[0].rafte[i].number == 12)
                     {
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 10;
+                        team1ShownScore += 10;
                     }
                     else if (players[0].rafte[i].type == CardType.BlackJoker)
                     {
                         UnityEngine.MonoBehaviour.print("5555");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 15;
+                        team1ShownScore += 15;
                     }
                     else if (players[0].rafte[i].type == CardType.RedJoker)
                     {
                         UnityEngine.MonoBehaviour.print("6666");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
-                        temp1 += 20;
+                        team1ShownScore += 20;
                     }
-                    respos1.text.text = temp1.ToString();
+                    respos1.text.text = team1ShownScore.ToString();
                 }
                 else
                 {
@@ -1713,26 +1714,26 @@ public class GameManager : MonoBehaviour
                     if (players[1].rafte[i].number == 3)
                     {
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
-                        temp2 += 5;
+                        team2ShownScore += 5;
                     }
                     else if (players[1].rafte[i].number == 8 || players[1].rafte[i].number == 12)
                     {
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
-                        temp2 += 10;
+                        team2ShownScore += 10;
                     }
                     else if (players[1].rafte[i].type == CardType.BlackJoker)
                     {
                         UnityEngine.MonoBehaviour.print("3333");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
-                        temp2 += 15;
+                        team2ShownScore += 15;
                     }
                     else if (players[1].rafte[i].type == CardType.RedJoker)
                     {
                         UnityEngine.MonoBehaviour.print("4444");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
-                        temp2 += 20;
+                        team2ShownScore += 20;
                     }
-                    respos2.text.text = temp2.ToString();
+                    respos2.text.text = team2ShownScore.ToString();
                 }
             }
 
@@ -1996,10 +1997,10 @@ public class GameManager : MonoBehaviour
             {
 
 
-                Transform _temp = GetHandPosition(players[playerCounter].pcards.Count, i);
+                Transform handPosition = GetHandPosition(players[playerCounter].pcards.Count, i);
 
 
-                StartCoroutine(players[playerCounter].pcards[i].GoToPositionWithScale(_temp.transform.position, players[playerCounter].pcards[i].transform.localScale.x, _delayTime, _temp.eulerAngles.z));
+                StartCoroutine(players[playerCounter].pcards[i].GoToPositionWithScale(handPosition.transform.position, players[playerCounter].pcards[i].transform.localScale.x, _delayTime, handPosition.eulerAngles.z));
 
 
             }
@@ -2214,12 +2215,12 @@ public class GameManager : MonoBehaviour
 
         Transform _parent = slots.slots[handIndex];
         // The target position assumes a 12-card hand, which is the size during the exchange phase.
-        Transform _temp = GetHandPosition(12, handIndex);
+        Transform handPosition = GetHandPosition(12, handIndex);
 
         card1.transform.SetParent(card2.transform.parent);
         card2.transform.SetParent(_parent);
         Coroutine c1 = StartCoroutine(card1.GoToPositionWithScale(card2.transform.position, 1, 0.5f * sp, 0));
-        Coroutine c2 = StartCoroutine(card2.GoToPositionWithScale(_temp.transform.position, players[0].pcards[handIndex].transform.localScale.x, 0.5f * sp, _temp.eulerAngles.z));
+        Coroutine c2 = StartCoroutine(card2.GoToPositionWithScale(handPosition.transform.position, players[0].pcards[handIndex].transform.localScale.x, 0.5f * sp, handPosition.eulerAngles.z));
         EnableLock();
         yield return c1;  yield return c2;
 

@@ -238,11 +238,11 @@ public class GameManager : MonoBehaviour
         // sp scales animation durations and delays: 0.3 in fast mode, 0.55 otherwise.
         if (UserData.Instance.isFast == true)
         {
-            sp = 3 / 10f;
+            sp = 0.3f;
         }
         else
         {
-            sp = 5.5f / 10f;
+            sp = 0.55f;
         }
 
         StartCoroutine(IStartGameFirst());
@@ -439,12 +439,12 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         SoundManager.Instance.StartShuffleSound();
 
-        upPanel.transform.position = firstPlayerHandPositionForHokm[2].position;
-        downPanel.transform.position = firstPlayerHandPositionForHokm[0].position;
-        resultDownPanel.transform.position = firstPlayerHandPositionForHokm[0].position;
-        adTransform.transform.position = firstPlayerHandPositionForHokm[2].position;
+        upPanel.position = firstPlayerHandPositionForHokm[2].position;
+        downPanel.position = firstPlayerHandPositionForHokm[0].position;
+        resultDownPanel.position = firstPlayerHandPositionForHokm[0].position;
+        adTransform.position = firstPlayerHandPositionForHokm[2].position;
         yield return new WaitForSeconds(1f);
-        player1CardPositionsParent.position = firstPlayerPlacePositionForHokm[0].transform.position;
+        player1CardPositionsParent.position = firstPlayerPlacePositionForHokm[0].position;
         team1GameScore = 0;
         team2GameScore = 0;
 
@@ -677,8 +677,8 @@ public class GameManager : MonoBehaviour
                 if (current == 0)
                 {
                     players[current].pcards[j].transform.SetParent(slots.slots[j]);
-                    player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[current].position;
-                    player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[current].eulerAngles;
+                    player1CardPositionsParent.position = firstPlayerHandPositionForHokm[current].position;
+                    player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[current].eulerAngles;
 
                     yield return StartCoroutine(players[current].pcards[j].PutCardToHand(player1CardPositions[j].position, 1, 0.2f * sp, player1CardPositions[j].eulerAngles.z));
                     
@@ -687,8 +687,8 @@ public class GameManager : MonoBehaviour
                 else
                 {
                     players[current].pcards[j].transform.SetParent(slots.slots[j]);
-                    player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[current].position;
-                    player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[current].eulerAngles;
+                    player1CardPositionsParent.position = firstPlayerHandPositionForHokm[current].position;
+                    player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[current].eulerAngles;
                     SoundManager.Instance.PlayShoveSound();
                     yield return StartCoroutine(players[current].pcards[j].GoToPositionWithScale(player1CardPositions[j].position, 1, 0.2f * sp, player1CardPositions[j].eulerAngles.z));
                   
@@ -877,7 +877,7 @@ public class GameManager : MonoBehaviour
             players[1].rafte.AddRange(fieldCards);
         }
 
-        hadsFinalText.text = (gameFinalScore).ToString();
+        hadsFinalText.text = gameFinalScore.ToString();
 
         yield return new WaitForSeconds(1f);
         for (int i = 0; i < players.Length; i++)
@@ -894,8 +894,8 @@ public class GameManager : MonoBehaviour
     AddCardToWinCardsPlayer(currentPlayer);
         
         fieldCards.Clear();
-        player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[0].position;
-        player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[0].eulerAngles;
+        player1CardPositionsParent.position = firstPlayerHandPositionForHokm[0].position;
+        player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[0].eulerAngles;
         SortHandCards();
 
         myprint(current);
@@ -915,7 +915,7 @@ public class GameManager : MonoBehaviour
         // tajs marks the bid winner's seat. All marks are cleared first so that only the current
         // one is shown.
         tajs[hokmPlayerNumber].gameObject.SetActive(true);
-        particle.gameObject.transform.position = tajs[hokmPlayerNumber].gameObject.transform.position;
+        particle.transform.position = tajs[hokmPlayerNumber].transform.position;
         particle.Play();
         if (currentPlayerNumber == 0)
         {
@@ -929,7 +929,7 @@ public class GameManager : MonoBehaviour
 
         fieldSlot.SetActive(true);
         isGameStarted = true;
-        yield return (null);
+        yield return null;
     }
 
     #region StartGame
@@ -1001,8 +1001,8 @@ public class GameManager : MonoBehaviour
             for (int i = 0; i < 12; i++)
             {
                 players[p].pcards[i].transform.SetParent(slots.slots[i]);
-                player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[p].position;
-                player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[p].eulerAngles;
+                player1CardPositionsParent.position = firstPlayerHandPositionForHokm[p].position;
+                player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[p].eulerAngles;
 
                 players[p].pcards[i].transform.position = player1CardPositions[i].position;
                 players[p].pcards[i].transform.eulerAngles = player1CardPositions[i].eulerAngles;
@@ -1046,9 +1046,9 @@ public class GameManager : MonoBehaviour
         hokmImage.transform.localScale = 2 * Vector3.one;
         myprint(ct);
 
-        hokmImage.sprite = hokmImagesSource[((int)ct)];
+        hokmImage.sprite = hokmImagesSource[(int)ct];
         SoundManager.Instance.PlayHokmSound();
-        yield return StartCoroutine(hokmImageMove.GoToPositionWithScale(hokmPlace.transform.position, 1, 0.2f));
+        yield return StartCoroutine(hokmImageMove.GoToPositionWithScale(hokmPlace.position, 1, 0.2f));
     }
     public void FinishChangeButton()
     {
@@ -1104,7 +1104,7 @@ public class GameManager : MonoBehaviour
             else if (hadsState[i] == -1)
                 hadsText[i].text = "...";
             else
-                hadsText[i].text = (gameFinalScore).ToString();
+                hadsText[i].text = gameFinalScore.ToString();
 
         }
     }
@@ -1201,7 +1201,7 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(1f * sp);
         changeScorePanel.SetActive(true);
-        changeScoreButtonText.text = ((gameFinalScore + 5)).ToString();
+        changeScoreButtonText.text = (gameFinalScore + 5).ToString();
 
         isScoreSetted = false;
 
@@ -1473,8 +1473,8 @@ public class GameManager : MonoBehaviour
         {
 
             isGameFinished = true;
-            UnityEngine.MonoBehaviour.print(team1SumOfScore);
-            UnityEngine.MonoBehaviour.print(team2SumOfScore);
+            print(team1SumOfScore);
+            print(team2SumOfScore);
 
             // Hand points are 5 per trick plus card bonuses: a 3 gives 5, an 8 or 12 gives 10, the
             // black joker 15 and the red joker 20. Without jokers the total is 13 tricks × 5 = 65
@@ -1485,10 +1485,10 @@ public class GameManager : MonoBehaviour
 
 
 
-            UnityEngine.MonoBehaviour.print(team1WinCards.Count);
-            UnityEngine.MonoBehaviour.print(team2WinCards.Count);
-            UnityEngine.MonoBehaviour.print(team1SumOfScore);
-            UnityEngine.MonoBehaviour.print(team2SumOfScore);
+            print(team1WinCards.Count);
+            print(team2WinCards.Count);
+            print(team1SumOfScore);
+            print(team2SumOfScore);
             for (int i = 0; i < team1WinCards.Count; i++)
             {
                 // The number checks run before the joker checks, so a joker only earns its own
@@ -1511,8 +1511,8 @@ public class GameManager : MonoBehaviour
                 }
             }
 
-            UnityEngine.MonoBehaviour.print(team1SumOfScore);
-            UnityEngine.MonoBehaviour.print(team2SumOfScore);
+            print(team1SumOfScore);
+            print(team2SumOfScore);
 
             for (int i = 0; i < team2WinCards.Count; i++)
             {
@@ -1536,8 +1536,8 @@ public class GameManager : MonoBehaviour
 
 
 
-            UnityEngine.MonoBehaviour.print(team1SumOfScore);
-            UnityEngine.MonoBehaviour.print(team2SumOfScore);
+            print(team1SumOfScore);
+            print(team2SumOfScore);
 
             int jokerBonus = 0;
 
@@ -1594,8 +1594,8 @@ public class GameManager : MonoBehaviour
             // From here on, team1ShownScore and team2ShownScore only replay the totals on the result
             // panel. They rebuild the same tricks × 5 plus bonuses but never feed back into the game
             // scores.
-            respos1.text.text = 0.ToString();
-            respos2.text.text = 0.ToString();
+            respos1.text.text = "0";
+            respos2.text.text = "0";
 
             yield return new WaitForSeconds(0.5f);
 
@@ -1639,13 +1639,13 @@ public class GameManager : MonoBehaviour
                     }
                     else if (players[0].rafte[i].type == CardType.BlackJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("1111");
+                        print("1111");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
                         team1ShownScore += 15;
                     }
                     else if (players[0].rafte[i].type == CardType.RedJoker)
                     {
-            UnityEngine.MonoBehaviour.print("2222");
+            print("2222");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
 
                         team1ShownScore += 20;
@@ -1664,14 +1664,14 @@ public class GameManager : MonoBehaviour
                     }
                     else if (players[1].rafte[i].type == CardType.BlackJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("3333");
+                        print("3333");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
 
                         team2ShownScore += 15;
                     }
                     else if (players[1].rafte[i].type == CardType.RedJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("4444");
+                        print("4444");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
 
                         team2ShownScore += 20;
@@ -1695,13 +1695,13 @@ public class GameManager : MonoBehaviour
                     }
                     else if (players[0].rafte[i].type == CardType.BlackJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("5555");
+                        print("5555");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
                         team1ShownScore += 15;
                     }
                     else if (players[0].rafte[i].type == CardType.RedJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("6666");
+                        print("6666");
                         yield return StartCoroutine(players[0].rafte[i].BoldCard(1f, 0.3f));
                         team1ShownScore += 20;
                     }
@@ -1723,13 +1723,13 @@ public class GameManager : MonoBehaviour
                     }
                     else if (players[1].rafte[i].type == CardType.BlackJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("3333");
+                        print("3333");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
                         team2ShownScore += 15;
                     }
                     else if (players[1].rafte[i].type == CardType.RedJoker)
                     {
-                        UnityEngine.MonoBehaviour.print("4444");
+                        print("4444");
                         yield return StartCoroutine(players[1].rafte[i].BoldCard(1f, 0.3f));
                         team2ShownScore += 20;
                     }
@@ -1917,7 +1917,7 @@ public class GameManager : MonoBehaviour
                 StartCoroutine(cameraScript.ShakeCamera());
             }
 
-            yield return StartCoroutine(card.PlaceCardFromOtherPlayer(Vector3.zero + _v, 1, 0.2f * sp));
+            yield return StartCoroutine(card.PlaceCardFromOtherPlayer(_v, 1, 0.2f * sp));
 
             SoundManager.Instance.PlayPlaceSound();
         }
@@ -1925,7 +1925,7 @@ public class GameManager : MonoBehaviour
         // maxOfCards holds the highest outstanding number per suit index. When that card is
         // played, the value is recomputed from all four hands, and becomes −1 if no card of the
         // suit is left.
-        if (maxOfCards[((int)card.type)] == card.number)
+        if (maxOfCards[(int)card.type] == card.number)
         {
 
             List<Card> allCard = new List<Card>();
@@ -1941,18 +1941,18 @@ public class GameManager : MonoBehaviour
                     max = allCard[i].number;
                 }
             }
-            maxOfCards[((int)card.type)] = max;
+            maxOfCards[(int)card.type] = max;
         }
 
         // Playing off the led suit marks the player as having none of that suit in nadare. The
         // lead card itself is never tested.
         if (fieldCards.Count > 1 && card.type != fieldCards[0].type)
             {
-               card.player.nadare[((int)fieldCards[0].type)] = true;
+               card.player.nadare[(int)fieldCards[0].type] = true;
         }
 
         // typesGone counts every card played per suit index, including the lead.
-        typesGone[((int)card.type)]++;
+        typesGone[(int)card.type]++;
 
         yield return new WaitForSeconds(0.5f);
 
@@ -1966,7 +1966,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public Transform GetResultPosition(Player p)
     {
-        Transform t = team1ResultPositions[0];
+        Transform t;
 
         if (p == players[0])
         {
@@ -1989,8 +1989,8 @@ public class GameManager : MonoBehaviour
     {
         if (players[playerCounter].pcards.Count > 0)
         {
-            player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[playerCounter].position;
-            player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[playerCounter].eulerAngles;
+            player1CardPositionsParent.position = firstPlayerHandPositionForHokm[playerCounter].position;
+            player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[playerCounter].eulerAngles;
 
 
             for (int i = players[playerCounter].pcards.Count - 1; i >= 0; i--)
@@ -2000,7 +2000,7 @@ public class GameManager : MonoBehaviour
                 Transform handPosition = GetHandPosition(players[playerCounter].pcards.Count, i);
 
 
-                StartCoroutine(players[playerCounter].pcards[i].GoToPositionWithScale(handPosition.transform.position, players[playerCounter].pcards[i].transform.localScale.x, _delayTime, handPosition.eulerAngles.z));
+                StartCoroutine(players[playerCounter].pcards[i].GoToPositionWithScale(handPosition.position, players[playerCounter].pcards[i].transform.localScale.x, _delayTime, handPosition.eulerAngles.z));
 
 
             }
@@ -2163,12 +2163,12 @@ public class GameManager : MonoBehaviour
 
         myprint("khoobi amoo ?" + 11);
         List<Card> swp = currentPlayer.ai.Swap();
-        UnityEngine.MonoBehaviour.print(swp.Count);
+        print(swp.Count);
 
         for (int i = 0; i < swp.Count / 2; i++)
         {
-            UnityEngine.MonoBehaviour.print(swp[i + (swp.Count / 2)]);
-            UnityEngine.MonoBehaviour.print(swp[i]);
+            print(swp[i + (swp.Count / 2)]);
+            print(swp[i]);
 
 
          yield return StartCoroutine(SwapCard(swp[i], swp[i + (swp.Count / 2)]));
@@ -2184,8 +2184,8 @@ public class GameManager : MonoBehaviour
     {
         card1.player = hokmPlayer;
         card2.player = hokmPlayer;
-        player1CardPositionsParent.transform.position = firstPlayerHandPositionForHokm[currentPlayerNumber].position;
-        player1CardPositionsParent.transform.eulerAngles = firstPlayerHandPositionForHokm[currentPlayerNumber].eulerAngles;
+        player1CardPositionsParent.position = firstPlayerHandPositionForHokm[currentPlayerNumber].position;
+        player1CardPositionsParent.eulerAngles = firstPlayerHandPositionForHokm[currentPlayerNumber].eulerAngles;
 
         int fieldIndex = 0;
         int handIndex = 0;
@@ -2220,7 +2220,7 @@ public class GameManager : MonoBehaviour
         card1.transform.SetParent(card2.transform.parent);
         card2.transform.SetParent(_parent);
         Coroutine c1 = StartCoroutine(card1.GoToPositionWithScale(card2.transform.position, 1, 0.5f * sp, 0));
-        Coroutine c2 = StartCoroutine(card2.GoToPositionWithScale(handPosition.transform.position, players[0].pcards[handIndex].transform.localScale.x, 0.5f * sp, handPosition.eulerAngles.z));
+        Coroutine c2 = StartCoroutine(card2.GoToPositionWithScale(handPosition.position, players[0].pcards[handIndex].transform.localScale.x, 0.5f * sp, handPosition.eulerAngles.z));
         EnableLock();
         yield return c1;  yield return c2;
 
@@ -2230,17 +2230,17 @@ public class GameManager : MonoBehaviour
 
     public void myprint(string s)
     {
-        UnityEngine.MonoBehaviour.print(s);
+        print(s);
     }
 
     public void myprint(int s)
     {
-        UnityEngine.MonoBehaviour.print(s);
+        print(s);
     }
 
     public void myprint(CardType s)
     {
-        UnityEngine.MonoBehaviour.print(s);
+        print(s);
     }
     #endregion
 

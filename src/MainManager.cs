@@ -167,12 +167,12 @@ public class MainManager : MonoBehaviour
 			string path = Application.persistentDataPath + "/h.bin";
 			if(File.Exists(path))
 			{
-				int _r;
+				int coin;
 				using (StreamReader r = new StreamReader(path))
-					_r = int.Parse(r.ReadLine());
-				if(_r <= 2000)
+					coin = int.Parse(r.ReadLine());
+				if(coin <= 2000)
 				{
-					return _r;
+					return coin;
 				}
 				else
 				{
@@ -378,7 +378,7 @@ public class MainManager : MonoBehaviour
 			PlayerPrefs.Save();
 			if(!UserData.Instance.isFull)
 			{
-				addCoinText.text = (0).ToString() + "/" + 200;
+				addCoinText.text = "0/200";
 			}
 			else
 			{
@@ -447,7 +447,7 @@ public class MainManager : MonoBehaviour
 		{
 			//ad
 			StartCoroutine(HandleDownAds());
-			StartCoroutine(HandleVideoAd2());
+			StartCoroutine(HandleVideoAd());
 		}
 	}
 	
@@ -460,7 +460,7 @@ public class MainManager : MonoBehaviour
 		{
 			if (Ananas.fullscreenads.Count > 0)
 			{
-				addFullPanel.gameObject.SetActive(true);
+				addFullPanel.SetActive(true);
 				DownAds.RandomAds();
 				addFullPanelImage.sprite = Ananas.fullscreenads[DownAds.currentFullScreenAd].image;
 			}
@@ -563,16 +563,14 @@ public class MainManager : MonoBehaviour
 	
 	public void SetScreen()
 	{
-		StartCoroutine(s());
+		StartCoroutine(ISetScreen());
 	}
 	
-	public IEnumerator s()
+	public IEnumerator ISetScreen()
 	{
 		yield return new WaitForSeconds(0.1f);
-		Vector3 _v = upMain.position;
-		upTransform.position = _v;
-		_v = downMain.position;
-		downTransform.position = _v;
+		upTransform.position = upMain.position;
+		downTransform.position = downMain.position;
 		backCardTik.transform.position = placeTik.position;
 		backCardLock.transform.position = placeLock.position;
 		backCardRightButton.transform.position = placeRightButton.position;
@@ -1216,9 +1214,9 @@ public class MainManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// _c is the reward to display; 0 doubles as the loss signal, choosing the loss text and sound.
+	/// coins is the reward to display; 0 doubles as the loss signal, choosing the loss text and sound.
 	/// </summary>
-	public void EnableResultPanel(int _c)
+	public void EnableResultPanel(int coins)
 	{
 		if(UserData.Instance.isFull)
 		{
@@ -1227,10 +1225,10 @@ public class MainManager : MonoBehaviour
 		}
 		else
 		{
-			resultCoinText.text = _c.ToString();
+			resultCoinText.text = coins.ToString();
 		}
 		resultPanel.SetActive(true);
-		if(_c == 0)
+		if(coins == 0)
 		{
 			SoundManager.Instance.PlayRahimSound();
 			resultText.text = TextManager.Instance.GetPersianTextWithEnter("شکست", 10);
@@ -1293,7 +1291,7 @@ public class MainManager : MonoBehaviour
 		AndroidBridge.Instance.ShowAd(0);
 	}
 	
-	public IEnumerator HandleVideoAd2()
+	public IEnumerator HandleVideoAd()
 	{
 		if(!isTapsellFirstShow)
 		{

@@ -222,9 +222,9 @@ public class Card : MonoBehaviour {
 	/// </summary>
 	public IEnumerator BoldCard(float scale, float moveTime) 
 	{
-		float _temp = transform.localScale.x;
+		float startScale = transform.localScale.x;
 		yield return StartCoroutine (GoToPositionWithScale (transform.position, scale, moveTime/2f, 0));
-		yield return StartCoroutine (GoToPositionWithScale (transform.position, _temp, moveTime/2f, 0));
+		yield return StartCoroutine (GoToPositionWithScale (transform.position, startScale, moveTime/2f, 0));
 	} // BoldCard Function
 	
 	
@@ -240,11 +240,10 @@ public class Card : MonoBehaviour {
 		
 		targetPosition = _endPosition;
 		
-		Vector3 _temp = transform.localScale;
 		targetScale = scale;
 		
 		// A moveTime of zero makes every rate divide by zero.
-		co_drawScale = (scale-_temp.x)/moveTime;
+		co_drawScale = (scale-transform.localScale.x)/moveTime;
 		
 		_moveTime = moveTime;
 		

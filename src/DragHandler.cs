@@ -24,7 +24,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 	public bool isBeginDrag;
 	public bool dragPermission;
 	float _z;
-	public UnityEngine.UI.ScrollRect scrollRect;
+	public ScrollRect scrollRect;
 	public bool fingerPermision = true;
 	bool disabledPointing;
 
@@ -148,8 +148,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 		
 		GameManager.Instance.noPic.SetActive (false);
 		
-		// canDrag is checked twice; in effect this needs canDrag and dragPermission.
-		if (canDrag && dragPermission && canDrag) 
+		if (canDrag && dragPermission) 
 		{
 			if (!GameManager.Instance.isPlacedOnSlot && isInDragCard) {
 				card.DisableDragMode();

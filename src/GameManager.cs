@@ -513,22 +513,22 @@ public class GameManager : MonoBehaviour
     public IEnumerator HandleDownAds()
     {
         yield return StartCoroutine(DownAds.StartShowingAds());
-        List<int> adsw = new List<int>();
+        List<int> specialAds = new List<int>();
         if (DownAds.adsReady == true)
         {
             for (int i = 0; i < Ananas.ads.Count; i++)
             {
                 if (Ananas.ads[i].type == AdType.Special)
                 {
-                    adsw.Add(i);
+                    specialAds.Add(i);
                 }
             }
 
-            for (int i = 0; i < adsw.Count; i++)
+            for (int i = 0; i < specialAds.Count; i++)
             {
                 DownAdsCanvas.gameObject.SetActive(true);
                 DownAds.currentAd = i;
-                DownAdsImage.sprite = Ananas.ads[adsw[i]].image;
+                DownAdsImage.sprite = Ananas.ads[specialAds[i]].image;
                 yield return new WaitForSeconds(40f);
 
                 DownAdsCanvas.gameObject.SetActive(false);
